@@ -526,6 +526,7 @@ namespace Ixlelin.UserPanel
 						
             if (objZZBTNS.BTNS != null)
             {
+                oWindow.AddToolBar(objZZBTNS.BTNS);
 	}
             ZZBTNS objZZBTN = new ZZBTNS();
             objZZBTN.BTNS_CODE = "ADVANCE;UID02210A";
@@ -537,6 +538,7 @@ namespace Ixlelin.UserPanel
             objZZBTN.Process();
             if (objZZBTN.BTNS != null)
             {
+                oWindow.AddToolBar(objZZBTN.BTNS);
 	}
             oWindow.AddToolBar(objWebBTNS);
             // Stage
