@@ -495,6 +495,8 @@ namespace Ixlelin.UserPanel
             _WebCellsPanel.OnInit(objHttpContext);
             _WebCellsPanel.WxfLook_Up = true;
             oWindow.DbName = DbName;
+            oWindow.AddWebLookup(_WebLookup);
+            oWindow.AddCellsPanel(_WebCellsPanel);
             // The window is initialised last, after its panels and form are attached.
             oWindow.OnInit(objHttpContext);
         }
