@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Web;
 using Npgsql;
 using Xunit;
 
@@ -22,7 +21,7 @@ namespace Ixlelin.UserPanel.Tests
         const string SEED = @"
 DELETE FROM ZNUSERTM WHERE LOGON_ID LIKE 't\_%'; DELETE FROM ZZLIVE WHERE LOGON_ID LIKE 't\_%';
 DELETE FROM ZZDOCSRIGHT WHERE LOGON_ID LIKE 't\_%'; DELETE FROM ZZDATARIGHT WHERE LOGON_ID LIKE 't\_%';
-DELETE FROM ZZSETTING; DELETE FROM ZZBTNS WHERE BTNS_CODE = 'UID02210A_FUNS';
+DELETE FROM ZZSETTING; DELETE FROM ZZCDF; DELETE FROM ZZBTNS WHERE BTNS_CODE = 'UID02210A_FUNS';
 INSERT INTO ZZLIVE VALUES ('T_FULL', 't_full', 'en'), ('T_READ', 't_read', 'en'), ('T_NONE', 't_none', 'en');
 INSERT INTO ZZDOCSRIGHT SELECT 'UID02210A', 't_full', r FROM unnest(ARRAY['ACCESS', 'ADDNEW', 'UPDATE', 'DELETE', 'SECURITY_CODE']) r;
 INSERT INTO ZZDOCSRIGHT VALUES ('UID02210A', 't_read', 'ACCESS');
@@ -70,12 +69,12 @@ INSERT INTO ZNUSERTM (LOGON_ID, USER_NAME01, EMAIL_ADDR, LOGON_LANG, USER_FONT_S
             Html = cHtml;
             foreach (Match oMatch in Regex.Matches(cHtml, "<input type=\"(\\w+)\" name=\"([^\"]*)\" value=\"([^\"]*)\"([^>]*)>"))
                 if (oMatch.Groups[1].Value != "checkbox" || oMatch.Groups[4].Value.Contains("checked"))
-                    Fields[HttpUtility.HtmlDecode(oMatch.Groups[2].Value)] = HttpUtility.HtmlDecode(oMatch.Groups[3].Value);
+                    Fields[WebUtility.HtmlDecode(oMatch.Groups[2].Value)] = WebUtility.HtmlDecode(oMatch.Groups[3].Value);
             foreach (Match oMatch in Regex.Matches(cHtml, "<select name=\"([^\"]*)\"[^>]*>(.*?)</select>"))
             {
                 Match oSelected = Regex.Match(oMatch.Groups[2].Value, "value=\"([^\"]*)\" selected");
                 if (!oSelected.Success) oSelected = Regex.Match(oMatch.Groups[2].Value, "value=\"([^\"]*)\"");
-                Fields[oMatch.Groups[1].Value] = HttpUtility.HtmlDecode(oSelected.Groups[1].Value);
+                Fields[oMatch.Groups[1].Value] = WebUtility.HtmlDecode(oSelected.Groups[1].Value);
             }
         }
         public string this[string cName]
@@ -108,11 +107,11 @@ INSERT INTO ZNUSERTM (LOGON_ID, USER_NAME01, EMAIL_ADDR, LOGON_LANG, USER_FONT_S
         /// </summary>
         public Page Click(string cText)
         {
-            string cCall = "onclick=\"([^\"]*)ZZEvent\\(&#39;(.*?)&#39;,&#39;(.*?)&#39;,&#39;(.*?)&#39;\\);return false;\"";
+            string cCall = "onclick=\"([^\"]*)ZZEvent\\(&#39;([^\"]*?)&#39;,&#39;([^\"]*?)&#39;,&#39;([^\"]*?)&#39;\\);return false;\"";
             Match oMatch = Regex.Match(Html, cCall + ">" + Regex.Escape(cText) + "<");
             if (!oMatch.Success) oMatch = Regex.Match(Html, "<tr[^>]*" + cCall + "><td>" + Regex.Escape(cText) + "</td>");
             Assert.True(oMatch.Success, "nothing to click: " + cText);
-            string[] cParts = oMatch.Groups.Cast<Group>().Skip(1).Select(o => HttpUtility.HtmlDecode(o.Value)).ToArray();
+            string[] cParts = oMatch.Groups.Cast<Group>().Skip(1).Select(o => WebUtility.HtmlDecode(o.Value)).ToArray();
             return Post(cParts[1], cParts[2], cParts[3], cParts[0]);
         }
     }
