@@ -66,7 +66,7 @@ namespace Dot.StreamObject
 
         private void AddTerm(string cColumn, string cFormat, object oValue)
         {
-            string cName = (cColumn ?? "").Substring((cColumn ?? "").LastIndexOf('.') + 1).ToUpper();
+            string cName = cColumn.Substring(cColumn.LastIndexOf('.') + 1).ToUpper();
             if (!_COLUMNS.Contains(cName)) return;
             _TERMS.Add(string.Format(cFormat, "{0}", cName));
             _VALUES.Add(oValue);

@@ -91,6 +91,7 @@ namespace Ixlelin.UserPanel.Tests
             oPage[NAME] = "Renamed";
             oPage = oPage.Click("Save");
             Assert.Equal("VIEW", oPage.Status);
+            Assert.Equal("", oPage["ZZEventArgs"]);
             Assert.Equal("Renamed", Stored("USER_NAME01", "t_full"));
             Assert.Matches("Changed by</th><td colspan=\"1\"><span>t_full</span>", oPage.Html);
             oPage = oPage.Click("Edit");
