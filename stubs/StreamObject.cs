@@ -64,10 +64,16 @@ namespace Dot.StreamObject
         public void LessThan(string cColumn, object oValue) { AddTerm(cColumn, "{1} < {0}", oValue); }
         public void Expression(string cColumn, string cText) { AddTerm(cColumn, HOLDS, cText); }
 
-        private void AddTerm(string cColumn, string cFormat, object oValue)
+        // The mapped column that COLUMN or TABLE.COLUMN names, else "".
+        internal string Column(string cColumn)
         {
             string cName = cColumn.Substring(cColumn.LastIndexOf('.') + 1).ToUpper();
-            if (!_COLUMNS.Contains(cName)) return;
+            return _COLUMNS.Contains(cName) ? cName : "";
+        }
+        private void AddTerm(string cColumn, string cFormat, object oValue)
+        {
+            string cName = Column(cColumn);
+            if (cName == "") return;
             _TERMS.Add(string.Format(cFormat, "{0}", cName));
             _VALUES.Add(oValue);
         }
@@ -120,8 +126,8 @@ namespace Dot.StreamObject
         }
         public void OrderBy(string cColumn, bool bAscending)
         {
-            string cName = cColumn.Substring(cColumn.LastIndexOf('.') + 1).ToUpper();
-            if (StreamContext.ColumnNames(_EntityType).Contains(cName)) _ORDER_BY.Add(cName + (bAscending ? " ASC" : " DESC"));
+            string cName = _Condition.Column(cColumn);
+            if (cName != "") _ORDER_BY.Add(cName + (bAscending ? " ASC" : " DESC"));
         }
         internal string Where(List<object> oValues)
         {
