@@ -116,7 +116,7 @@ namespace Ixlelin.UserPanel {
 			
 			QueryRows objQueryRows = new QueryRows(this.Trans);
 			objQueryRows.CommandText = objZZQLite.SQLStatement ;
-			objQueryRows.Top = 10 ;
+			objQueryRows.Top = objEventArgs.Top ;
 			objQueryRows.Open();
 			
 			Wxf _Wxf = new Wxf();

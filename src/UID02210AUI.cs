@@ -76,7 +76,7 @@ namespace Ixlelin.UserPanel
 			_XEventArgs.Data["LOOKUP_DATA"] = _UID02210AV.ZZLookup;
 			_XEventArgs.Data["LOOKUP_COLUMN_NAME"] = "LOGON_ID";
 			_UID02210AV.ZZPanels["UID02210A","lookup"] = _UID02210AV.ZZLookup;
-			_UID02210AV.ZZPanels["UID02210A","column"] = _UID02210AV.ZZLookup; // UNBUG 99/12/07
+			_UID02210AV.ZZPanels["UID02210A","column"] = _UID02210AV.ZZWebOption; // 99/12/07
 			}
 			}
 			else if (cDefined_Code=="PICKUP")

@@ -199,6 +199,8 @@ namespace Ixlelin.UserPanel.Tests
             oSpliter.Split();
             Assert.Equal("t_full", oSpliter["LOGON_ID"]);
             Assert.Equal(Entity("t_full").PK_DATA, oWxf.Rows[0]["PK_DATA"]);
+            oArgs.Top = 1;
+            Assert.Single(Model("t_read").Search(oArgs, new UID02210AE()).Wxf.Rows);
         }
     }
 }
