@@ -121,8 +121,7 @@ namespace Ixlelin.UserPanel {
 			
 			Wxf _Wxf = new Wxf();
 			_Wxf.XDeclareStart();
-			foreach(AttributeMapping oAM in objZZQLite.AttributeMappings) {
-				AttributeMapping objAM = oAM as AttributeMapping ;
+			foreach(AttributeMapping objAM in objZZQLite.AttributeMappings) {
 				_Wxf.XDeclare(objAM) ;
 			}
 			_Wxf.XDeclareFinal();
@@ -137,8 +136,7 @@ namespace Ixlelin.UserPanel {
 				PK_DATA = "" ;
 				_Wxf.AddNew();
 				m = 0 ;
-				foreach(AttributeMapping oAM in objZZQLite.AttributeMappings) {
-					AttributeMapping objAM = oAM as AttributeMapping ;
+				foreach(AttributeMapping objAM in objZZQLite.AttributeMappings) {
 					obj = objQueryRows[m] ;
 					_Wxf[objAM.Name] = obj ;
 					oZZCOLUMN.getDefault(objAM.TableName, objAM.ColumnName);
