@@ -294,8 +294,6 @@ namespace Ixlelin.UserPanel {
 			if( _Entity.Exceptions.Count > 0 ) return _Entity ;
 			
 			ZNUSERTMEntity objEntity = new ZNUSERTMEntity() ;
-			ZZHDKeyLib objKeyLib = new ZZHDKeyLib() ;
-			objKeyLib.Trans = this.Trans ;
 			objEntity.LOGON_ID = _Entity.LOGON_ID ;
 			Trans.RetrieveEntity(objEntity) ;
 			if(objEntity.Verified) {

@@ -224,6 +224,4 @@ namespace Ixlelin.Framework.Business
             return oValue.getBoolean("VALUE");
         }
     }
-
-    public class ZZHDKeyLib : BLogic { }
 }
