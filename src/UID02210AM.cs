@@ -432,7 +432,7 @@ namespace Ixlelin.UserPanel {
 			return _Entity ;
 		}
 		
-		public UID02210AE UserDefine( XEventArgs cMethod, UID02210AE _Entity ) {
+		public UID02210AE UserDefine( XEventArgs objEventArgs, UID02210AE _Entity ) {
 			return _Entity;
 		}
 
