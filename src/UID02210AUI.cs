@@ -34,8 +34,7 @@ namespace Ixlelin.UserPanel
 		public override void OnRetrieve(string cDefined_Code)
 		{
 			_XEventArgs.UDEF_CODE = cDefined_Code;
-			UID02210AE iUID02210AE = null;
-			iUID02210AE = _UID02210AV.Entity;
+			UID02210AE iUID02210AE = _UID02210AV.Entity;
 			// Only LOOKUP, PICKUP and ACTIVETAB seed the query here. Any other code, such as the
 			// "NEXT" passed from OnDelete, goes to the model with only UDEF_CODE set.
 			if (cDefined_Code=="LOOKUP")
@@ -100,8 +99,7 @@ namespace Ixlelin.UserPanel
 			iUID02210AE.LOGON_ID = _UID02210AV.ZZPanels["UID02210A","XLOGON_ID"];
 			}
 			ZZTrace.Debug(ZFILE_NAME,"...123456...DATA_STATUS_CODE1 ");
-			UID02210AE nUID02210AE = null; // Model Data!
-			nUID02210AE = _UID02210AM.Retrieves(_XEventArgs, iUID02210AE);
+			UID02210AE nUID02210AE = _UID02210AM.Retrieves(_XEventArgs, iUID02210AE); // Model Data!
 			ZZTrace.Debug(ZFILE_NAME,"...123456...DATA_STATUS_CODE2 "+nUID02210AE.DATA_STATUS_CODE);
 			foreach(LogisticException oLogisticException in nUID02210AE.Exceptions)
 			ZZTrace.Debug(ZFILE_NAME,"...123456...Exceptions "+oLogisticException.Name+" - "+oLogisticException.Logistic+" - "+oLogisticException.Refx);
@@ -136,8 +134,7 @@ namespace Ixlelin.UserPanel
 /// </summary>
 		public override void OnDefault()
 		{
-			UID02210AE nUID02210AE = null;
-			nUID02210AE = _UID02210AM.Default(_UID02210AV.Entity);
+			UID02210AE nUID02210AE = _UID02210AM.Default(_UID02210AV.Entity);
 			if (nUID02210AE.Exceptions.Count==0)
 			{
 			// Commits only when the model returned no exceptions. Otherwise Process closes the
@@ -156,8 +153,7 @@ namespace Ixlelin.UserPanel
 /// </summary>
 		public override void OnUpdate()
 		{
-			UID02210AE nUID02210AE = null;
-			nUID02210AE = _UID02210AM.Update(_UID02210AV.Entity);
+			UID02210AE nUID02210AE = _UID02210AM.Update(_UID02210AV.Entity);
 			ZZTrace.Debug(ZFILE_NAME,"...123456...DATA_STATUS_CODE2 "+nUID02210AE.DATA_STATUS_CODE);
 			foreach(LogisticException oLogisticException in nUID02210AE.Exceptions)
 			ZZTrace.Debug(ZFILE_NAME,"...123456...Exceptions "+oLogisticException.Name+" - "+oLogisticException.Logistic+" - "+oLogisticException.Refx);
@@ -178,8 +174,7 @@ namespace Ixlelin.UserPanel
 /// </summary>
 		public override void OnAddNew()
 		{
-			UID02210AE nUID02210AE = null;
-			nUID02210AE = _UID02210AM.AddNew(_UID02210AV.Entity);
+			UID02210AE nUID02210AE = _UID02210AM.AddNew(_UID02210AV.Entity);
 			ZZTrace.Debug(ZFILE_NAME,"...123456...DATA_STATUS_CODE2 "+nUID02210AE.DATA_STATUS_CODE);
 			foreach(LogisticException oLogisticException in nUID02210AE.Exceptions)
 			ZZTrace.Debug(ZFILE_NAME,"...123456...Exceptions "+oLogisticException.Name+" - "+oLogisticException.Logistic+" - "+oLogisticException.Refx);
@@ -200,8 +195,7 @@ namespace Ixlelin.UserPanel
 /// </summary>
 		public override void OnDelete()
 		{
-			UID02210AE nUID02210AE = null;
-			nUID02210AE = _UID02210AM.Delete(_UID02210AV.Entity);
+			UID02210AE nUID02210AE = _UID02210AM.Delete(_UID02210AV.Entity);
 			if (nUID02210AE.Exceptions.Count==0)
 			{
 			Trans.Commit();
@@ -227,8 +221,7 @@ namespace Ixlelin.UserPanel
 			_XEventArgs.Events = cAction_Code;							// 99/12/06
 			_XEventArgs.STATUS_CODE = _UID02210AV.ZZVIEW_STATUS_CODE;	// 99/12/06
 			_XEventArgs.Sender = "UID02210A";							// 99/12/06
-			UID02210AE nUID02210AE = null;
-			nUID02210AE = _UID02210AM.UserDefine(_XEventArgs, _UID02210AV.Entity);
+			UID02210AE nUID02210AE = _UID02210AM.UserDefine(_XEventArgs, _UID02210AV.Entity);
 			if (nUID02210AE.Exceptions.Count==0)
 			{
 			_UID02210AV.Entity = nUID02210AE;
