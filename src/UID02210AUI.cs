@@ -291,7 +291,6 @@ namespace Ixlelin.UserPanel
 			// read from it.
 			_UID02210AV.OnInit(objHttpContext);
 			DbName = _UID02210AV.DbName;
-			DbName = _UID02210AV.DbName;
 			ZZEventArgs = _UID02210AV.ZZEventArgs;
 			ZZVIEW_STATUS_CODE = _UID02210AV.ZZVIEW_STATUS_CODE;
 			_UID02210AM.ZZLOGON_ID = _UID02210AV.ZZLOGON_ID;
