@@ -474,7 +474,7 @@ namespace Ixlelin.UserPanel
             objZNUSERTM_XUID_CODE.Caption = _Captions.Caption(UID_CODE, "lbl_XUID_CODE");
             // The screen code caption always shows this screen's own id and is added whether or
             // not the security right is held.
-            objZNUSERTM_XUID_CODE.Text = "UID02210A";
+            objZNUSERTM_XUID_CODE.Text = UID_CODE;
             oXForm.AuthObject(objZNUSERTM_XUID_CODE);
             _Captions.Caption(UID_CODE, "lbl_XUID_CODE");
             // Field dependencies are processed and attached after every control, custom ones
@@ -602,7 +602,7 @@ namespace Ixlelin.UserPanel
             // The status store, now holding the written-back view codes, goes to the window before
             // it renders.
             oWindow.WindowsStatus = _STATUS_DATA;
-            oWindow.UID_CODE = "UID02210A";
+            oWindow.UID_CODE = UID_CODE;
             oWindow.Template = "";
             oWindow.Trans = Trans;
             // The window shares this view's Exceptions list.
