@@ -651,7 +651,8 @@ namespace Ixlelin.Framework.UI
             ZZQLite oZZQLite = oStatement.oZZQLite;
             foreach (string[] cClause in _CLAUSES) oZZQLite.AddXWhereClause(cClause[0], cClause[1], cClause[2]);
             oZZQLite.Make();
-            List<string> oKeys = oZZQLite.AttributeMappings.Select(o => o.TableName).Distinct().SelectMany(Trans.KeyColumns).ToList();
+            ZZCOLUMN oZZCOLUMN = new ZZCOLUMN();
+            oZZCOLUMN.Trans = Trans;
             QueryRows oQueryRows = new QueryRows(Trans);
             oQueryRows.CommandText = oZZQLite.SQLStatement;
             oQueryRows.Open();
@@ -665,7 +666,8 @@ namespace Ixlelin.Framework.UI
                 for (int i = 0; i < _Wxf.Columns.Count; i++)
                 {
                     _Wxf[_Wxf.Columns[i].Name] = oQueryRows[i];
-                    if (oKeys.Contains(_Wxf.Columns[i].ColumnName.ToUpper())) oPK.Add(ZZGeneral.Base64Encoder(_Wxf.Columns[i].ColumnName + "=" + oQueryRows[i]));
+                    oZZCOLUMN.getDefault(_Wxf.Columns[i].TableName, _Wxf.Columns[i].ColumnName);
+                    if (oZZCOLUMN.PK_COLUMN_BIT) oPK.Add(ZZGeneral.Base64Encoder(_Wxf.Columns[i].ColumnName + "=" + oQueryRows[i]));
                 }
                 _Wxf.PK_DATA = string.Join("|", oPK);
                 _Wxf.Update();
